@@ -9,7 +9,7 @@ namespace XWoM
     /// <summary>
     /// Логика взаимодействия для ProgressWindow.xaml
     /// </summary>
-    public partial class ProgressWindow : Window
+    public partial class ProgressWindow : Window, Downloader.IProgress
     {
         public ProgressWindow()
         {
@@ -49,6 +49,26 @@ namespace XWoM
                 return returnValue;
             }
             return progressBar.Maximum;
+        }
+        public double Progress
+        {
+            get
+            {
+                if (progressBar.Dispatcher.Thread != System.Threading.Thread.CurrentThread)
+                {
+                    return (double)progressBar.Dispatcher.Invoke(new Func<double>(() => { return progressBar.Value; }));
+                }
+                return progressBar.Value;
+            }
+            set { UpdateProgressBar(value); }
+        }
+        public double ProgressMax
+        {
+            get { return GetProgressBarMaximum(); }
+        }
+        public void DownloadedCallback()
+        {
+            Close(true);
         }
 
         private void button1_Click(object sender, RoutedEventArgs e)
