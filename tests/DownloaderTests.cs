@@ -23,29 +23,35 @@ namespace XWoM.Tests
             }
         }
 
-        // Serves one request on a free loopback port: the body, or a 404 when it is null.
-        static HttpListener Serve(byte[] body, out string address)
+        // Downloads into fileName from a loopback server that serves the body, or a 404 when it is
+        // null, and waits for the callback.
+        static Downloader.Downloader Download(byte[] body, string fileName, TestProgress progress)
         {
             TcpListener free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
-            address = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+            string address = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
             free.Stop();
-            HttpListener listener = new HttpListener();
-            listener.Prefixes.Add(address);
-            listener.Start();
-            listener.BeginGetContext(result =>
+            Downloader.Downloader downloader = new Downloader.Downloader();
+            using (HttpListener listener = new HttpListener())
             {
-                HttpListenerResponse response = listener.EndGetContext(result).Response;
-                if (body == null)
-                    response.StatusCode = 404;
-                else
+                listener.Prefixes.Add(address);
+                listener.Start();
+                listener.BeginGetContext(result =>
                 {
-                    response.ContentLength64 = body.Length;
-                    response.OutputStream.Write(body, 0, body.Length);
-                }
-                response.Close();
-            }, null);
-            return listener;
+                    HttpListenerResponse response = listener.EndGetContext(result).Response;
+                    if (body == null)
+                        response.StatusCode = 404;
+                    else
+                    {
+                        response.ContentLength64 = body.Length;
+                        response.OutputStream.Write(body, 0, body.Length);
+                    }
+                    response.Close();
+                }, null);
+                downloader.Download(address + "CoreFiles.zip", fileName, progress);
+                Assert.True(progress.Done.WaitOne(10000));
+            }
+            return downloader;
         }
 
         [Fact]
@@ -53,14 +59,9 @@ namespace XWoM.Tests
         {
             byte[] body = new byte[200000];
             new Random(1).NextBytes(body);
-            string address, fileName = Path.GetTempFileName();
+            string fileName = Path.GetTempFileName();
             TestProgress progress = new TestProgress();
-            Downloader.Downloader downloader = new Downloader.Downloader();
-            using (Serve(body, out address))
-            {
-                downloader.Download(address + "CoreFiles.zip", fileName, progress);
-                Assert.True(progress.Done.WaitOne(10000));
-            }
+            Downloader.Downloader downloader = Download(body, fileName, progress);
             Assert.Equal(body, File.ReadAllBytes(fileName));
             Assert.Equal(progress.ProgressMax, progress.Progress);
             Assert.Equal(1, progress.Callbacks);
@@ -71,14 +72,9 @@ namespace XWoM.Tests
         [Fact]
         public void FailedDownloadKeepsTheErrorAndStillCallsBack()
         {
-            string address, fileName = Path.GetTempFileName();
+            string fileName = Path.GetTempFileName();
             TestProgress progress = new TestProgress();
-            Downloader.Downloader downloader = new Downloader.Downloader();
-            using (Serve(null, out address))
-            {
-                downloader.Download(address + "SoundFiles.zip", fileName, progress);
-                Assert.True(progress.Done.WaitOne(10000));
-            }
+            Downloader.Downloader downloader = Download(null, fileName, progress);
             Assert.IsType<WebException>(downloader.Error);
             Assert.Equal(1, progress.Callbacks);
             File.Delete(fileName);
