@@ -16,8 +16,8 @@ namespace XWoM {
         public static void CheckUpdate(bool isBackground) {
             try {
                 using ( WebClient client = new WebClient() ) {
-                    // Any network or parse failure is swallowed, leaving the properties unchanged,
-                    // so the check silently does nothing.
+                    // A network or parse failure leaves the properties unchanged; only a check that
+                    // the user asked for reports it.
                     string update = client.DownloadString( webAddress );
                     
                     using ( StringReader reader = new StringReader( update ) ) {
@@ -27,7 +27,11 @@ namespace XWoM {
                         UpdateMessage = reader.ReadToEnd();
                     }
                 }
-            } catch {
+            } catch ( Exception e ) {
+                if ( !isBackground ) {
+                    ErrorBox.Show( "Couldn't check for updates!" + Environment.NewLine + "Error message: " + e.Message );
+                    return;
+                }
             }
             
             // A malformed version string makes the Version constructor throw, which the outer
