@@ -14,7 +14,7 @@ namespace XWoM
 
         /// <summary>
         /// The startup job: checks for a newer version, then downloads and unpacks the missing game
-        /// files, one progress window a part.
+        /// files, one progress window a part; closing a window stops it.
         /// </summary>
         internal static void Start()
         {
@@ -32,7 +32,9 @@ namespace XWoM
                 window.SetDescription("Downloading " + part + "...");
                 Downloader.Downloader downloader = new Downloader.Downloader();
                 downloader.Download(downloadAddress + part + ".zip", fileName, window);
-                window.ShowDialog();
+                // Closed by the user before the download ended: the file is still being written.
+                if (window.ShowDialog() != true)
+                    return;
                 try
                 {
                     if (downloader.Error != null)
