@@ -42,11 +42,8 @@ namespace XWoM
         {
             if (progressBar.Dispatcher.Thread != System.Threading.Thread.CurrentThread)
             {
-                double returnValue = double.NaN;
-                // Invoke returns object, hence the cast; it blocks until the UI thread reads
-                // Maximum.
-                returnValue = (double)progressBar.Dispatcher.Invoke(new Func<double>(()=> { return progressBar.Maximum; }));
-                return returnValue;
+                // Invoke blocks until the UI thread reads Maximum.
+                return progressBar.Dispatcher.Invoke(new Func<double>(()=> { return progressBar.Maximum; }));
             }
             return progressBar.Maximum;
         }
@@ -56,7 +53,7 @@ namespace XWoM
             {
                 if (progressBar.Dispatcher.Thread != System.Threading.Thread.CurrentThread)
                 {
-                    return (double)progressBar.Dispatcher.Invoke(new Func<double>(() => { return progressBar.Value; }));
+                    return progressBar.Dispatcher.Invoke(new Func<double>(() => { return progressBar.Value; }));
                 }
                 return progressBar.Value;
             }
