@@ -15,15 +15,15 @@ namespace XWoM
         {
             // The startup job runs on its own thread so it can block without freezing the main
             // form's message loop.
-            Thread T = new Thread(() =>
+            Thread startupThread = new Thread(() =>
             {
                 MainForm.Start();
                 // Ends the message loop once the job returns, which closes the app.
                 System.Windows.Forms.Application.Exit();
             });
             // STA is required so the job can create WPF windows and message boxes.
-            T.SetApartmentState(ApartmentState.STA);
-            T.Start();
+            startupThread.SetApartmentState(ApartmentState.STA);
+            startupThread.Start();
 
             System.Windows.Forms.Application.EnableVisualStyles();
             System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
